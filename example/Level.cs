@@ -105,7 +105,6 @@ public static class Level
 		field.zClose = Z - 15;
 		field.zFar = Z + 23;
 		GameObject segment = Make("Segment", 0, 0, 0, 1, null);
-		segment.AddComponent<MeshRenderer>();
 		Engine.MakePrefab(segment);
 		Make("Trail", 0, 0, Z, 1, null).AddComponent<Trail>().prefab = segment.transform;
 
@@ -136,7 +135,6 @@ public static class Level
 		planet.tag = "Bubble";
 		planet.AddComponent<Bubble>().maxZ = 10;
 		planet.AddComponent<SphereCollider>();
-		planet.AddComponent<MeshRenderer>();
 		return planet;
 	}
 

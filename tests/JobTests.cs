@@ -47,15 +47,21 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J03_LeftAndRightSteerOppositeWays()
+	public void J03_LeftAndRightSteerOppositeWaysAndSwapPastFlipAngle()
 	{
 		Program.Run(4);
 		float left = Turn("Home", "Left");
 		Level.Build();
 		Program.Run(4);
 		float right = Turn("Home", "Right");
-		Assert.True(Math.Abs(left) > 3 && Math.Abs(right) > 3);
+		Level.Build();
+		Program.Run(4);
+		Program.Frame("Jump");
+		Program.Run(1.5f);
+		float upsideDown = Turn("Launch", "Left");
+		Assert.All(new[] { left, right, upsideDown }, turn => Assert.True(Math.Abs(turn) > 3));
 		Assert.Equal(-Math.Sign(left), Math.Sign(right));
+		Assert.Equal(-Math.Sign(left), Math.Sign(upsideDown));
 	}
 
 	[Fact]

@@ -35,20 +35,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void SteeringSwapsPastFlipAngle()
-	{
-		Program.Run(4);
-		float onTop = Turn("Home", "Left");
-		Level.Build();
-		Program.Run(4);
-		Program.Frame("Jump");
-		Program.Run(1.5f);
-		float upsideDown = Turn("Launch", "Left");
-		Assert.True(Math.Abs(onTop) > 3 && Math.Abs(upsideDown) > 3);
-		Assert.Equal(-Math.Sign(onTop), Math.Sign(upsideDown));
-	}
-
-	[Fact]
 	public void TheCameraRollsTheShortWayPast180()
 	{
 		Until(6.8f);

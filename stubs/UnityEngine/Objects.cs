@@ -53,11 +53,6 @@ namespace UnityEngine
 		{
 			return Engine.Live().SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object
