@@ -75,6 +75,8 @@ public static class Level
 		final.GetComponent<Bubble>().FinalPlanet = true;
 		final.AddComponent<ReachEnd>();
 		Planet("Far", 30, 0, 20).transform.position = new Vector3(30, 0, Z + 40);
+		foreach(string spinning in new[] { "Launch", "Chorus", "Middle", "Final", "Far" })
+			GameObject.Find(spinning).AddComponent<Rotator>().RotationSpeed = new Vector3(0, 0, -6);
 		GameObject inner = Make("Inner", 0, 6.5f, Z, 1, null);
 		inner.tag = "Inner";
 		inner.AddComponent<SphereCollider>();
