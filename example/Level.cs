@@ -15,6 +15,8 @@ public static class Level
 
 		GameObject player = Make("Player", 0, -25, Z, 1.5f, null);
 		player.tag = "Player";
+		// GravityActor comes first: on a touch it marks the player grounded before Player's bounce
+		// from an Inner object clears that again.
 		GravityActor gravity = player.AddComponent<GravityActor>();
 		gravity.MaxSpeed = 30;
 		Player p = player.AddComponent<Player>();
@@ -22,6 +24,7 @@ public static class Level
 		p.JumpForce = 2400;
 		p.BounceForce = 3000;
 		p.TurningForce = 500;
+		// Held in the play plane, as on sphere colliders any sideways slip would grow.
 		player.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
 		player.AddComponent<SphereCollider>();
 
