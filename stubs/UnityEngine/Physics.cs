@@ -109,33 +109,16 @@ namespace UnityEngine
 			List<Tuple<Collider, Collider>> touching = new List<Tuple<Collider, Collider>>();
 			foreach(Rigidbody body in Object.FindObjectsOfType(typeof(Rigidbody)))
 			{
+				float z = body.transform.position.z;
 				body.velocity = body.velocity * Math.Max(0, 1 - body.drag * dt);
-				if(body.constraints == RigidbodyConstraints.FreezePositionZ)
-					body.velocity.z = 0;
 				body.transform.position += body.velocity * dt;
 				Collider own = body.GetComponent<Collider>();
-				if(own == null || !own.enabled)
-					continue;
-				foreach(Collider other in colliders.Where(c => c.gameObject != body.gameObject))
+				if(own != null && own.enabled)
+					PushOut(body, own, colliders, touching);
+				if(body.constraints == RigidbodyConstraints.FreezePositionZ)
 				{
-					Vector3 apart = body.transform.position - other.transform.position;
-					float reach = own.WorldRadius + other.WorldRadius;
-					if(apart.magnitude > reach + Contact)
-						continue;
-					touching.Add(Tuple.Create(own, other));
-					if(apart.magnitude >= reach)
-						continue;
-					apart.Normalize();
-					Vector3 z = body.transform.position;
-					body.transform.position = other.transform.position + apart * reach;
-					float into = Vector3.Dot(body.velocity, apart);
-					if(into < 0)
-						body.velocity -= apart * into;
-					if(body.constraints == RigidbodyConstraints.FreezePositionZ)
-					{
-						body.transform.position = new Vector3(body.transform.position.x, body.transform.position.y, z.z);
-						body.velocity.z = 0;
-					}
+					body.transform.position = new Vector3(body.transform.position.x, body.transform.position.y, z);
+					body.velocity.z = 0;
 				}
 			}
 			foreach(Tuple<Collider, Collider> pair in touching.Where(p => !contacts.Contains(p)).ToList())
@@ -144,6 +127,25 @@ namespace UnityEngine
 				Tell(pair, "OnCollisionExit");
 			contacts.Clear();
 			contacts.AddRange(touching);
+		}
+
+		private static void PushOut(Rigidbody body, Collider own, List<Collider> colliders, List<Tuple<Collider, Collider>> touching)
+		{
+			foreach(Collider other in colliders.Where(c => c.gameObject != body.gameObject))
+			{
+				Vector3 apart = body.transform.position - other.transform.position;
+				float reach = own.WorldRadius + other.WorldRadius;
+				if(apart.magnitude > reach + Contact)
+					continue;
+				touching.Add(Tuple.Create(own, other));
+				if(apart.magnitude >= reach)
+					continue;
+				apart.Normalize();
+				body.transform.position = other.transform.position + apart * reach;
+				float into = Vector3.Dot(body.velocity, apart);
+				if(into < 0)
+					body.velocity -= apart * into;
+			}
 		}
 
 		private static void Tell(Tuple<Collider, Collider> pair, string message)
