@@ -5,8 +5,7 @@ using UnityEngine;
 // placeholders.
 public static class Level
 {
-	// The play plane sits far from z = 0: Player.CheckMoving crosses two positions, and its push
-	// runs along the surface only there.
+	// The play plane's depth; the camera and the background planes sit at offsets from it.
 	public const float Z = 1000;
 
 	public static void Build()

@@ -85,7 +85,7 @@ public class FPlane : MonoBehaviour
 	//Flash after a delay
 	public void Flash(float _delay)
 	{
-		flashDelay = delay;
+		flashDelay = _delay;
 		flashing = true;
 	}
 

@@ -45,9 +45,10 @@ public class FollowWaypoints: MonoBehaviour
 		{
 			transform.position = target;
 			NextPoint();
-			// The recursion goes one waypoint per call; if every waypoint sits at the same XY
-			// point it never ends.
-			MoveToPoint(speed - toSpeed.magnitude, wayPointPos[currentPoint]);
+			// The recursion goes one waypoint per call and stops where the target was already
+			// reached, so a single waypoint or waypoints at one XY point end it.
+			if(toSpeed.magnitude > 0)
+				MoveToPoint(speed - toSpeed.magnitude, wayPointPos[currentPoint]);
 		}
 		else
 		{

@@ -131,7 +131,7 @@ public class GravityActor : MonoBehaviour
 		if(hits.Length > 0)
         {
 				float distance = (hits[0].point - transform.position).magnitude;
-				float lastDistance = distance;
+				float lastDistance = hits[0].collider.transform.gameObject.tag != "Player" ? distance : Mathf.Infinity;
 
 				//Do not use the first hit if its the player
 				if(hits[0].collider.transform.gameObject.tag != "Player")
@@ -181,7 +181,8 @@ public class GravityActor : MonoBehaviour
 			if(rays.Count > 0)
 			{
 				float distance = (rays[0].point - transform.position).magnitude;
-				float lastDistance = distance;
+				// A first hit that is not a Bubble sets no distance to beat.
+				float lastDistance = rays[0].collider.transform.gameObject.tag == "Bubble" ? distance : Mathf.Infinity;
 				
 				// Only hits tagged Bubble may set the gravity point; other hits are kept in the
 				// list but never chosen.

@@ -29,7 +29,7 @@ public class Orbit : MonoBehaviour
 		// The radius is taken from the XY offset at start and stays fixed afterwards.
 		orbitDistance = PhysicsHelper.MoveToXY(transform.position, OrbitCenter.transform.position).magnitude;
 
-		origAngle = transform.rotation.z;
+		origAngle = transform.eulerAngles.z;
 	}
 
 	//Get the angle from the position to the target
@@ -46,15 +46,13 @@ public class Orbit : MonoBehaviour
 
 	private void OrbitAboutTarget(Vector3 target, float curSpeed, bool clockwise)
 	{
-		// Increasing the angle turns counterclockwise in standard XY axes although the flag is
-		// named Clockwise.
+		// Decreasing the angle turns clockwise in standard XY axes.
 		if(clockwise)
-			orbitAngle += curSpeed;
-		else
 			orbitAngle -= curSpeed;
+		else
+			orbitAngle += curSpeed;
 
-		// Only the upper bound wraps; turning the other way lets the angle go negative without
-		// limit.
+		// Only the upper bound wraps; turning clockwise lets the angle go negative without limit.
 		if(orbitAngle >= 360)
 			 orbitAngle -= 360;
 
@@ -68,7 +66,7 @@ public class Orbit : MonoBehaviour
 		transform.position = target + pos;
 
 		if(KeepZRotation)
-			transform.rotation = new Quaternion(transform.rotation.x, transform.rotation.y, origAngle + orbitAngle, 60);
+			transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, origAngle + orbitAngle);
 
 	}
 }

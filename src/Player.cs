@@ -130,7 +130,7 @@ public class Player : MonoBehaviour
 		diff = gravPos + (diff - gravPos)/7.5f;
 		Vector3 targetPosition = diff;
 				
-		Vector3 moveDirection = Vector3.Cross(targetPosition,gravPos);
+		Vector3 moveDirection = Vector3.Cross(targetPosition - gravPos, Vector3.forward);
 		
 		// Normalize leaves a zero vector as zero, so parallel vectors give no force.
 		moveDirection.Normalize();

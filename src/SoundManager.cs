@@ -47,7 +47,7 @@ public class SoundManager : MonoBehaviour {
 			
 			finalPlanetPos = b.transform.position;
 			// Distance at start plus extraDistance marks the point where the volume ramp is 0.
-			startingDistance = extraDistance + (finalPlanetPos - P.transform.position).magnitude - b.transform.localScale.x;
+			startingDistance = extraDistance + (finalPlanetPos - P.transform.position).magnitude - b.transform.localScale.x/2;
 
 			finalPlanetScale = b.transform.localScale.x;
 			

@@ -32,6 +32,14 @@ public class JobTests
 		Assert.True(gravity.Grounded);
 		Assert.True(Touching("Home"));
 		Assert.Equal(2f, ThePlayer.localScale.x);
+
+		// A nearer collider that is no Bubble, hit by the first ray, does not keep it from falling.
+		Level.Build();
+		GameObject rock = new GameObject("Rock");
+		rock.AddComponent<SphereCollider>();
+		rock.transform.position = ThePlayer.position + new Vector3(1.5f, 0, 0);
+		Program.Run(3.2f);
+		Assert.True(ThePlayer.position.y < -25);
 	}
 
 	[Fact]
@@ -59,9 +67,16 @@ public class JobTests
 		Program.Frame("Jump");
 		Program.Run(1.5f);
 		float upsideDown = Turn("Launch", "Left");
-		Assert.All(new[] { left, right, upsideDown }, turn => Assert.True(Math.Abs(turn) > 3));
+		// A level whose play plane is at z = 0 steers the same.
+		Level.Build();
+		ThePlayer.position = new Vector3(0, -25, 0);
+		Find("Home").position = new Vector3(0, -40, 0);
+		Program.Run(4);
+		float atOrigin = Turn("Home", "Left");
+		Assert.All(new[] { left, right, upsideDown, atOrigin }, turn => Assert.True(Math.Abs(turn) > 3));
 		Assert.Equal(-Math.Sign(left), Math.Sign(right));
 		Assert.Equal(-Math.Sign(left), Math.Sign(upsideDown));
+		Assert.Equal(Math.Sign(left), Math.Sign(atOrigin));
 	}
 
 	[Fact]
@@ -200,15 +215,28 @@ public class JobTests
 			Assert.Equal(x, comet.position.x, 2);
 			Assert.Equal(20, comet.position.y, 2);
 		}
+
+		// A single waypoint is reached and kept.
+		Level.Build();
+		Find("Comet").GetComponent<FollowWaypoints>().WayPoints = new[] { Find("Waypoint 1").gameObject };
+		Program.Run(3);
+		Assert.Equal(-40, Find("Comet").position.x, 2);
+		Assert.Equal(20, Find("Comet").position.y, 2);
 	}
 
 	[Fact]
 	public void J14_AnObjectOrbitsItsCentreAtItsStartDistance()
 	{
 		Transform moon = Find("Moon");
-		Program.Run(3);
+		moon.GetComponent<Orbit>().KeepZRotation = true;
+		Program.Run(2);
+		// Turned with its orbit: its x axis points away from the centre.
+		Vector3 outward = moon.position - Find("Moon centre").position;
+		Assert.Equal(outward.x / 10, (moon.rotation * new Vector3(1, 0, 0)).x, 3);
+		Assert.Equal(outward.y / 10, (moon.rotation * new Vector3(1, 0, 0)).y, 3);
+		Program.Run(1);
 		Assert.Equal(10, (moon.position - Find("Moon centre").position).magnitude, 3);
-		Assert.Equal(30, moon.position.x, 3);
+		Assert.Equal(50, moon.position.x, 3);
 	}
 
 	[Fact]

@@ -47,20 +47,23 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void AFlashRampsHoldsFadesAndRests()
+	public void AFlashWaitsItsDelayRampsHoldsFadesAndRests()
 	{
 		Material foreground = Find("Foreground").GetComponent<Renderer>().material;
 		FPlane plane = Find("Foreground").GetComponent<FPlane>();
-		Program.Run(0.9f);
-		Assert.Equal(plane.minFlashBlend, foreground.GetFloat("_Blend2"));
-		Program.Run(0.4f);
-		Assert.InRange(foreground.GetFloat("_Blend2"), 0.2f, 0.4f);
+		Program.Run(0.3f);
+		Assert.InRange(foreground.GetFloat("_Blend2"), 0.25f, 0.35f);
 		Program.Run(2);
 		Assert.Equal(plane.maxFlashBlend, foreground.GetFloat("_Blend2"));
-		Program.Run(4.5f);
+		Program.Run(3.45f);
 		Assert.InRange(foreground.GetFloat("_Blend2"), 0.3f, 0.5f);
-		Program.Run(2.2f);
+		Program.Run(2.6f);
 		Assert.Equal(plane.minFlashBlend, foreground.GetFloat("_Blend2"));
+		plane.Flash(2);
+		Program.Run(1.9f);
+		Assert.Equal(plane.minFlashBlend, foreground.GetFloat("_Blend2"));
+		Program.Run(0.3f);
+		Assert.InRange(foreground.GetFloat("_Blend2"), 0.3f, 0.5f);
 	}
 
 	[Fact]

@@ -90,6 +90,8 @@ namespace UnityEngine
 			return AngleAxis(degrees.y, Vector3.up) * AngleAxis(degrees.x, new Vector3(1, 0, 0)) * AngleAxis(degrees.z, Vector3.forward);
 		}
 
+		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
+
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -207,6 +207,19 @@ namespace UnityEngine
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
+		// The rotation as the degrees that Quaternion.Euler takes, each from -180 to 180.
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Quaternion q = rotation;
+				return new Vector3(
+					(float)Math.Asin(Math.Max(-1, Math.Min(1, 2 * (q.w * q.x - q.y * q.z)))) * Mathf.Rad2Deg,
+					Mathf.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y)) * Mathf.Rad2Deg,
+					Mathf.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z)) * Mathf.Rad2Deg);
+			}
+		}
+
 		// Moves along the object's own axes.
 		public void Translate(Vector3 translation)
 		{
