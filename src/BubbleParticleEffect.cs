@@ -82,8 +82,8 @@ public class BubbleParticleEffect: MonoBehaviour
 			return;
 
 		Player p = GameObject.Find("Player").GetComponent<Player>();
-		// The flag is true while the player is airborne, so particles speed up in flight.
-		bool grounded = !p.GetComponent<GravityActor>().Grounded;
+		// Particles speed up while the player is in flight.
+		bool flying = !p.GetComponent<GravityActor>().Grounded;
 
 		foreach(Transform t in particleList)
 		{
@@ -92,7 +92,7 @@ public class BubbleParticleEffect: MonoBehaviour
 
 			float speed = ParticleVelocity;
 
-			if(grounded)
+			if(flying)
 				speed *= SpeedUpSpeed;
 
 			// Only the speed is reset each frame; the direction from the physics is kept.

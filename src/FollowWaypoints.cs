@@ -35,25 +35,25 @@ public class FollowWaypoints: MonoBehaviour
 	private void MoveToPoint(float speed, Vector3 target)
 	{
 		Vector3 position = transform.position; 
-		Vector3 toSpeed = target - position;
+		Vector3 toTarget = target - position;
 		// Movement is in XY only; the target's z is applied only on arrival.
-		toSpeed.z = 0;
+		toTarget.z = 0;
 
 		// Leftover distance carries on to the next waypoint in the same frame so the speed stays
 		// constant through corners.
-		if(toSpeed.magnitude < speed)
+		if(toTarget.magnitude < speed)
 		{
 			transform.position = target;
 			NextPoint();
 			// The recursion goes one waypoint per call and stops where the target was already
 			// reached, so a single waypoint or waypoints at one XY point end it.
-			if(toSpeed.magnitude > 0)
-				MoveToPoint(speed - toSpeed.magnitude, wayPointPos[currentPoint]);
+			if(toTarget.magnitude > 0)
+				MoveToPoint(speed - toTarget.magnitude, wayPointPos[currentPoint]);
 		}
 		else
 		{
-			toSpeed.Normalize();
-			transform.position += toSpeed * speed;
+			toTarget.Normalize();
+			transform.position += toTarget * speed;
 		}
 
 	}

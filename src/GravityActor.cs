@@ -162,7 +162,7 @@ public class GravityActor : MonoBehaviour
 			RaycastHit hit;
 			
 			//construct a ray cast the max distance limited by the player's gravSphere coll
-			var rays = new System.Collections.Generic.List<RaycastHit>();
+			var hits = new System.Collections.Generic.List<RaycastHit>();
 
 			//Loop over all rays
 			for(int i = 0; i < NumRays; ++i)
@@ -172,38 +172,38 @@ public class GravityActor : MonoBehaviour
 				ray = new Ray(transform.position, new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0));
 
 					if(Physics.Raycast(ray, out hit, Mathf.Infinity))
-						rays.Add(hit);
+						hits.Add(hit);
 			}
 
 			int j = 0;
 
-			//loop over the rays and find the closest hit
-			if(rays.Count > 0)
+			//loop over the hits and find the closest
+			if(hits.Count > 0)
 			{
-				float distance = (rays[0].point - transform.position).magnitude;
+				float distance = (hits[0].point - transform.position).magnitude;
 				// A first hit that is not a Bubble sets no distance to beat.
-				float lastDistance = rays[0].collider.transform.gameObject.tag == "Bubble" ? distance : Mathf.Infinity;
+				float lastDistance = hits[0].collider.transform.gameObject.tag == "Bubble" ? distance : Mathf.Infinity;
 				
 				// Only hits tagged Bubble may set the gravity point; other hits are kept in the
 				// list but never chosen.
-				if(rays[0].collider.transform.gameObject.tag == "Bubble")
-					SetGravPosition(rays[0].point);
+				if(hits[0].collider.transform.gameObject.tag == "Bubble")
+					SetGravPosition(hits[0].point);
 				
-				for(int i = 1; i < rays.Count; ++i)
+				for(int i = 1; i < hits.Count; ++i)
 				{
-					distance = (rays[i].point - transform.position).magnitude;
+					distance = (hits[i].point - transform.position).magnitude;
 					
 					//if its a bubble, set the gravpos
-					if(distance < lastDistance &&  rays[i].collider.transform.gameObject.tag == "Bubble")
+					if(distance < lastDistance &&  hits[i].collider.transform.gameObject.tag == "Bubble")
 					{
 						lastDistance = distance;
 						j = i;
-						SetGravPosition(rays[j].point);
+						SetGravPosition(hits[j].point);
 					}
 				}
 				
 				// With no Bubble hit the previous gravity point is kept.
-				Debug.DrawLine(ray.origin, rays[j].point);
+				Debug.DrawLine(ray.origin, hits[j].point);
 
 				
 

@@ -57,9 +57,9 @@ public class ReachMiddle : MonoBehaviour {
         // Stage 5.
         if (reachedMiddle && ! finishedLoading) {
 			if(currentText < textChildren) {
-				int mChildren = GameObject.Find ("PartC").transform.GetChild(currentText).GetChildCount();
-				if(mChildren > 0) {
-					for(int i=0;i<mChildren;i++) {
+				int grandchildren = GameObject.Find ("PartC").transform.GetChild(currentText).GetChildCount();
+				if(grandchildren > 0) {
+					for(int i=0;i<grandchildren;i++) {
 						if(!GameObject.Find ("PartC").transform.GetChild(currentText).GetChild(i).gameObject.active) {
 							GameObject.Find ("PartC").transform.GetChild(currentText).GetChild(i).gameObject.SetActiveRecursively(true);
 							return;
@@ -71,9 +71,9 @@ public class ReachMiddle : MonoBehaviour {
 				currentText++;
 			}
 			else if(currentFourChild < stageFourChildren) {
-				int mChildren = GameObject.Find ("Stage 4").transform.GetChild(currentFourChild).GetChildCount();
-				if(mChildren > 0) {
-					for(int i=0;i<mChildren;i++) {
+				int grandchildren = GameObject.Find ("Stage 4").transform.GetChild(currentFourChild).GetChildCount();
+				if(grandchildren > 0) {
+					for(int i=0;i<grandchildren;i++) {
 						if(!GameObject.Find ("Stage 4").transform.GetChild(currentFourChild).GetChild(i).gameObject.active) {
 							GameObject.Find ("Stage 4").transform.GetChild(currentFourChild).GetChild(i).gameObject.SetActiveRecursively(true);
 							return;
@@ -84,9 +84,9 @@ public class ReachMiddle : MonoBehaviour {
 				currentFourChild++;
 			}
 			else if(currentFiveChild < stageFiveChildren) {
-				int mChildren = GameObject.Find ("Stage 5").transform.GetChild(currentFiveChild).GetChildCount();
-				if(mChildren > 0) {
-					for(int i=0;i<mChildren;i++) {
+				int grandchildren = GameObject.Find ("Stage 5").transform.GetChild(currentFiveChild).GetChildCount();
+				if(grandchildren > 0) {
+					for(int i=0;i<grandchildren;i++) {
 						if(!GameObject.Find ("Stage 5").transform.GetChild(currentFiveChild).GetChild(i).gameObject.active) {
 							GameObject.Find ("Stage 5").transform.GetChild(currentFiveChild).GetChild(i).gameObject.SetActiveRecursively(true);
 							return;

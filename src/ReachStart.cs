@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class ReachStart : MonoBehaviour {
 
-	private bool reachedMiddle;
+	private bool reachedStart;
 	
 	/// <summary>
 	/// Starts the music loop on the first collision only; the flag is never reset.
 	/// </summary>
 	void OnCollisionEnter (Collision c) {
-		if(reachedMiddle)
+		if(reachedStart)
 			return;
-		reachedMiddle = true;
+		reachedStart = true;
 		
 		
 		GameObject.Find ("SoundManager").GetComponent<SoundManager>().TriggerLoop();
