@@ -168,7 +168,7 @@ public class GravityActor : MonoBehaviour
 			for(int i = 0; i < NumRays; ++i)
 			{
 				// Rays are spread evenly in the XY plane; with 90 rays they are 4 degrees apart.
-				float rad = i * (360.0f / (float)NumRays) * Mathf.Deg2Rad;
+				float rad = i * (360.0f / NumRays) * Mathf.Deg2Rad;
 				ray = new Ray(transform.position, new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0));
 
 					if(Physics.Raycast(ray, out hit, Mathf.Infinity))

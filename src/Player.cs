@@ -120,15 +120,14 @@ public class Player : MonoBehaviour
         if (!Input.GetButton("Left") && !Input.GetButton("Right") || (!gravity.Grounded && !randomBoolean()))
 			return;
 		
-		Vector3 diff = transform.position;
+		Vector3 targetPosition = transform.position;
 		Vector3 gravPos = gravity.GravPosition;
 		gravPos.z = transform.position.z;
 
 		// The point is mirrored outward and then pulled back to gravPos + 2*(pos-gravPos)/7.5,
 		// about 0.27 of the way from the well.
-		diff = diff + (diff-gravPos);
-		diff = gravPos + (diff - gravPos)/7.5f;
-		Vector3 targetPosition = diff;
+		targetPosition = targetPosition + (targetPosition-gravPos);
+		targetPosition = gravPos + (targetPosition - gravPos)/7.5f;
 				
 		Vector3 moveDirection = Vector3.Cross(targetPosition - gravPos, Vector3.forward);
 		

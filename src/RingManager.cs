@@ -63,7 +63,7 @@ public class RingManager : MonoBehaviour {
 			
 			ringsMade++;
 			
-			Transform T = (Transform) Instantiate(prefab,transform.position,Quaternion.identity);	
+			Instantiate(prefab,transform.position,Quaternion.identity);	
 			betweenRingsCount = 0;
 			
 			// The burst ends after NumberOfRingsAtATime rings, and the counter resets for the next

@@ -15,7 +15,7 @@ public class SetRenderQueue : MonoBehaviour {
 		// Only indices present in both arrays are set; extra materials or extra queue entries are
 		// ignored.
 		for (int i = 0; i < materials.Length && i < m_queues.Length; ++i) {
-			materials[i].renderQueue = (int)m_queues[i];
+			materials[i].renderQueue = m_queues[i];
 		}
 	}
 }

@@ -8,7 +8,6 @@ public class TextureScript : MonoBehaviour {
 	void Start () {
 		// Divided once, so a rate of 1 scrolls 0.02 UV per second.
 		TextScrollRate/=50;
-		Color c = renderer.material.GetColor("_Color");
 		
 		
 	}

@@ -48,7 +48,6 @@ namespace UnityEngine
 		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetTexture(string name, Texture value) { properties[name] = value; }
 		public Texture GetTexture(string name) { return Get<Texture>(name); }
-		public Color GetColor(string name) { return Get<Color>(name); }
 		public void SetTextureOffset(string name, Vector2 offset) { properties[name + "_Offset"] = offset; }
 		public Vector2 GetTextureOffset(string name) { return Get<Vector2>(name + "_Offset"); }
 	}
