@@ -124,7 +124,7 @@ public class GravityActor : MonoBehaviour
 		//construct a ray cast the max distance limited by the player's gravSphere coll
         Ray ray;
         RaycastHit[] hits;
-        ray = new Ray(transform.position, new Vector3(0, 1, 0));
+        ray = new Ray(transform.position, Vector3.up);
 		hits = Physics.SphereCastAll(ray, float.PositiveInfinity);
 		int j = 0;
 
@@ -158,7 +158,7 @@ public class GravityActor : MonoBehaviour
 	private void UpdateRaycastCircle()
 	{
 			//For each ray to test
-			Ray ray = new Ray(transform.position, new Vector3(0,0,0));
+			Ray ray = new Ray(transform.position, Vector3.zero);
 			RaycastHit hit;
 			
 			//construct a ray cast the max distance limited by the player's gravSphere coll

@@ -8,7 +8,7 @@ using UnityEngine;
 //=======================================================
 public class Rotator : MonoBehaviour 
 {
-	public Vector3 RotationSpeed = new Vector3(0, 0, 0);
+	public Vector3 RotationSpeed = Vector3.zero;
 
 	public Rotator()
 	{
