@@ -18,7 +18,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J01_AfterTheDelayThePlayerFallsLandsAndGrows()
+	public void AfterTheDelayThePlayerFallsLandsAndGrows()
 	{
 		GravityActor gravity = ThePlayer.GetComponent<GravityActor>();
 		Program.Run(2.9f);
@@ -43,7 +43,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J02_AJumpLiftsThePlayerOntoThePlanetAbove()
+	public void AJumpLiftsThePlayerOntoThePlanetAbove()
 	{
 		GravityActor gravity = ThePlayer.GetComponent<GravityActor>();
 		Program.Run(4);
@@ -55,7 +55,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J03_LeftAndRightSteerOppositeWaysAndSwapPastFlipAngle()
+	public void LeftAndRightSteerOppositeWaysAndSwapPastFlipAngle()
 	{
 		Program.Run(4);
 		float left = Turn("Home", "Left");
@@ -80,7 +80,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J04_TouchingInnerBouncesThePlayerOff()
+	public void TouchingInnerBouncesThePlayerOff()
 	{
 		Program.Run(4);
 		Vector3 up = ThePlayer.position - Find("Home").position;
@@ -92,7 +92,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J05_AnActorIsPulledTowardItsWell()
+	public void AnActorIsPulledTowardItsWell()
 	{
 		Transform satellite = Find("Satellite");
 		float start = (satellite.position - Find("Well").position).magnitude;
@@ -101,7 +101,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J06_TheCameraFollowsStopsOnThePlayerAndRollsWithIt()
+	public void TheCameraFollowsStopsOnThePlayerAndRollsWithIt()
 	{
 		Transform camera = Find("Camera");
 		Program.Frame();
@@ -120,7 +120,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J07_PlanetsBreatheButOnePastMaxZStaysStill()
+	public void PlanetsBreatheButOnePastMaxZStaysStill()
 	{
 		Transform home = Find("Home");
 		float min = float.MaxValue, max = 0;
@@ -136,7 +136,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J08_ParticlesDriftWrapAndSpeedUpInFlight()
+	public void ParticlesDriftWrapAndSpeedUpInFlight()
 	{
 		BubbleParticleEffect field = Find("Particles").GetComponent<BubbleParticleEffect>();
 		Program.Frame();
@@ -150,7 +150,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J09_BackgroundPlanesFollowBlendKeepTheirDepthAndPlayTheMovie()
+	public void BackgroundPlanesFollowBlendKeepTheirDepthAndPlayTheMovie()
 	{
 		Transform sky = Find("Sky");
 		float low = 1, high = 0;
@@ -170,7 +170,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_TheWhiteOverlayFadesInAndTheBlackOneOut()
+	public void TheWhiteOverlayFadesInAndTheBlackOneOut()
 	{
 		Program.Frame();
 		Assert.Equal("white", GUI.drawn.Single().Key.name);
@@ -183,7 +183,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_ThePixelationShrinksThenTurnsOff()
+	public void ThePixelationShrinksThenTurnsOff()
 	{
 		Pixelated pixels = Find("MainCamera").GetComponent<Pixelated>();
 		Program.Frame();
@@ -196,7 +196,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_EachFrameGoesThroughBothImageEffects()
+	public void EachFrameGoesThroughBothImageEffects()
 	{
 		Program.Frame();
 		Program.Frame();
@@ -206,7 +206,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_WaypointsAreFollowedAndLooped()
+	public void WaypointsAreFollowedAndLooped()
 	{
 		Transform comet = Find("Comet");
 		foreach(float x in new[] { -40, -20, -40 })
@@ -225,7 +225,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_AnObjectOrbitsItsCentreAtItsStartDistance()
+	public void AnObjectOrbitsItsCentreAtItsStartDistance()
 	{
 		Transform moon = Find("Moon");
 		moon.GetComponent<Orbit>().KeepZRotation = true;
@@ -240,7 +240,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_RotatorTurnsAndRandomRotationGivesAStartTurn()
+	public void RotatorTurnsAndRandomRotationGivesAStartTurn()
 	{
 		Program.Run(3);
 		Quaternion home = Find("Home").rotation;
@@ -249,7 +249,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_RingsGrowAndAreDestroyedPast150()
+	public void RingsGrowAndAreDestroyedPast150()
 	{
 		Program.Run(1);
 		Ring ring = (Ring)UnityEngine.Object.FindObjectOfType(typeof(Ring));
@@ -263,7 +263,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_TheTrailFollowsCappedAndSizedByPlace()
+	public void TheTrailFollowsCappedAndSizedByPlace()
 	{
 		Program.Run(4.2f);
 		Trail trail = Find("Trail").GetComponent<Trail>();
@@ -275,7 +275,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_MusicStartsThenLoopsAndSwellsNearTheFinalPlanet()
+	public void MusicStartsThenLoopsAndSwellsNearTheFinalPlanet()
 	{
 		Transform sound = Find("SoundManager");
 		Program.Run(0.5f);
@@ -294,7 +294,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_GameStartRaisesMaxSpeed()
+	public void GameStartRaisesMaxSpeed()
 	{
 		Touch("Launch");
 		Program.Frame();
@@ -302,7 +302,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J20_TheMiddleSwapsTheSceneAndTurnsTheStagesOn()
+	public void TheMiddleSwapsTheSceneAndTurnsTheStagesOn()
 	{
 		Touch("Middle");
 		Program.Frame();
@@ -317,7 +317,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J21_TheEndingFadesMovesTheCameraShowsCreditsAndQuits()
+	public void TheEndingFadesMovesTheCameraShowsCreditsAndQuits()
 	{
 		Program.Frame();
 		float z = Find("Camera").position.z;
@@ -339,7 +339,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J22_TheMainTextureScrollsWithTime()
+	public void TheMainTextureScrollsWithTime()
 	{
 		Program.Run(2);
 		Vector2 offset = Find("Stars").GetComponent<Renderer>().material.GetTextureOffset("_MainTex");
@@ -348,21 +348,21 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J23_AwakeSetsTheRenderQueue()
+	public void AwakeSetsTheRenderQueue()
 	{
 		Program.Frame();
 		Assert.Equal(3000, Find("Sky").GetComponent<Renderer>().material.renderQueue);
 	}
 
 	[Fact]
-	public void J24_WithoutGenerateLevelThePlanetsStay()
+	public void WithoutGenerateLevelThePlanetsStay()
 	{
 		Program.Frame();
 		Assert.Equal(7, GameObject.FindGameObjectsWithTag("Bubble").Length);
 	}
 
 	[Fact]
-	public void J25_EscapeQuits()
+	public void EscapeQuits()
 	{
 		Program.Frame();
 		Assert.False(Application.quitCalled);
@@ -371,7 +371,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J26_EasingAndOffsets()
+	public void EasingAndOffsets()
 	{
 		Assert.Equal(0, PhysicsHelper.ExponentialIn(0));
 		Assert.Equal(1, PhysicsHelper.ExponentialIn(1));
